@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class MainMenuBackHandler : MonoBehaviour
+{
+
+    
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+        // Escape only logs here; nothing else happens.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Debug.Log("mainmenu Back");
+            Debug.Log("mainmenu Back 2");
+        }
+
+	}
+
+}
