@@ -63,8 +63,8 @@ public class ArrowHandler : MonoBehaviour {
 					Vector3 newTargetPos = Target.position;
 					transform.LookAt (new Vector3 (newTargetPos.x, transform.position.y, newTargetPos.z));
 				} else {
-					Vector3 girlTarget = GirlTarget.position;
-					transform.LookAt (new Vector3 (girlTarget.x, transform.position.y, girlTarget.z));
+					Vector3 copTarget = CopTarget.position;
+					transform.LookAt (new Vector3 (copTarget.x, transform.position.y, copTarget.z));
 				}
 			}
 		}

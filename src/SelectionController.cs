@@ -24,6 +24,7 @@ public class SelectionController : MonoBehaviour {
 
         // Restores the last chosen level so the screen opens on it.
         GameConstants.levelNo = PlayerPrefs.GetInt("LevelNum");
+        levelCount = GameConstants.levelNo;
 
         // A stored 0 means nothing was saved yet; 1 keeps level 0 playable while every level from
         // 1 up is locked.

@@ -179,7 +179,7 @@ public class UIHandler : MonoBehaviour {
 	public void HomeButtonClick(){
 		ButtonAudioSource.Play ();
 		Time.timeScale = 1f;
-		Application.LoadLevel ("SelectionScene");
+		Application.LoadLevel ("LevelSelection");
 	}
 	public void ResumeButtonClick(){
 		ButtonAudioSource.Play ();
@@ -190,13 +190,13 @@ public class UIHandler : MonoBehaviour {
 	public void RetryButtonClick(){
 		ButtonAudioSource.Play ();
 		Time.timeScale = 1f;
-		Application.LoadLevel ("GamePlayScene");
+		Application.LoadLevel ("GamePlay");
 		Debug.Log ("RetryButtonClick ...");
 	}
 	public void NextButtonClick(){
 		ButtonAudioSource.Play ();
 		Time.timeScale = 1f;
-		Application.LoadLevel ("SelectionScene");
+		Application.LoadLevel ("LevelSelection");
 		Debug.Log ("NextButtonClick ...");
 	}
 	public void SwitchCamera(){
