@@ -288,7 +288,7 @@ public class GameTests {
 		Load ("GamePlay", 1);
 		Do ("wait 59.5");
 		Assert.False (On ("TimeUpPanel"));
-		Do ("wait 1", "wait 1");
+		Do ("wait 2");
 		Assert.True (On ("TimeUpPanel"));
 		Assert.Equal (0, Time.timeScale);
 		Assert.Single (log.ToString ().Split ('\n'), l => l.Contains ("[ad] game fail screen ad"));
@@ -313,18 +313,16 @@ public class GameTests {
 		Assert.True (health.GetBool ("Idle") && !health.GetBool ("HelthBarAlarm"));
 		Do ("send UIHandler SwitchCamera");
 		Assert.True (On ("FrontCamera"));
-		Do ("send UIHandler GameOver", "wait 1.9");
-		Assert.Equal (1, Time.timeScale);
-		Do ("wait 0.2");
-		Assert.Equal (0, Time.timeScale);
-		Do ("send UIHandler RetryButtonClick", "wait 0.1");
-		Assert.Equal ("GamePlay", Engine.SceneName);
-		Do ("send UIHandler Gamecomplete", "wait 2.9");
-		Assert.Equal (1, Time.timeScale);
-		Do ("wait 0.2");
-		Assert.Equal (0, Time.timeScale);
-		Do ("send UIHandler NextButtonClick", "wait 0.1");
-		Assert.Equal ("LevelSelection", Engine.SceneName);
+		// Game over and complete freeze time after their delays; retry and next load their scenes.
+		foreach (var (end, delay, button, scene) in new[] { ("GameOver", "1.9", "RetryButtonClick", "GamePlay"),
+			("Gamecomplete", "2.9", "NextButtonClick", "LevelSelection") }) {
+			Do ("send UIHandler " + end, "wait " + delay);
+			Assert.Equal (1, Time.timeScale);
+			Do ("wait 0.2");
+			Assert.Equal (0, Time.timeScale);
+			Do ("send UIHandler " + button, "wait 0.1");
+			Assert.Equal (scene, Engine.SceneName);
+		}
 		Load ("GamePlay", 1);
 		Do ("send UIHandler HomeButtonClick", "wait 0.1");
 		Assert.Equal ("LevelSelection", Engine.SceneName);
@@ -356,7 +354,7 @@ public class GameTests {
 
 		Do ("send Criminal ActivateForTime Bomb", "wait 5.9");
 		Assert.True (On ("Bomb"));
-		Do ("send Bomb SetActive false", "wait 0.2");
+		Do ("wait 0.2");
 		Assert.False (On ("Bomb"));
 		Do ("send Criminal RotateSprite 90", "send Criminal SetSpeed 3", "send Criminal Waitforgate Train",
 			"send Criminal TrainInnerCameraFunction", "send HelpText1 EndText");
