@@ -33,16 +33,19 @@ public static class Program {
 				Engine.Frame ();
 			} else if (w [0] != "send" && w [0] != "move" && w [0] != "show") {
 				Console.WriteLine (Usage);
-			} else if (!Find (w [1])) {
-				Console.WriteLine ("no object named " + w [1]);
-			} else if (w [0] == "send") {
-				if (!Find (w [1]).activeInHierarchy)
-					Console.WriteLine (w [1] + " is not active");
-				Find (w [1]).SendMessage (w [2], w.Length > 3 ? Arg (string.Join (" ", w.Skip (3))) : null);
-			} else if (w [0] == "move") {
-				Find (w [1]).transform.position = new Vector3 (Number (w [2]), Number (w [3]), Number (w [4]));
 			} else {
-				Show (Find (w [1]));
+				GameObject target = Find (w [1]);
+				if (!target) {
+					Console.WriteLine ("no object named " + w [1]);
+				} else if (w [0] == "send") {
+					if (!target.activeInHierarchy)
+						Console.WriteLine (w [1] + " is not active");
+					target.SendMessage (w [2], w.Length > 3 ? Arg (string.Join (" ", w.Skip (3))) : null);
+				} else if (w [0] == "move") {
+					target.transform.position = new Vector3 (Number (w [2]), Number (w [3]), Number (w [4]));
+				} else {
+					Show (target);
+				}
 			}
 		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
 			Console.WriteLine (Usage);

@@ -45,8 +45,12 @@ public class GameTests {
 	// The waypoint event, the chase until the player has control, then the attack beside the criminal.
 	static void Catch (string eventObject) {
 		Do ("wait 1", "send Criminal initialAnim " + eventObject, "wait 7");
+		AttackBesideCriminal ("0.5");
+	}
+
+	static void AttackBesideCriminal (string thenWait) {
 		Vector3 p = G ("Criminal").transform.position;
-		Do (FormattableString.Invariant ($"move Dog {p.x} 0 {p.z - 1}"), "send GameController AttackButtonClick", "wait 0.5");
+		Do (FormattableString.Invariant ($"move Dog {p.x} 0 {p.z - 1}"), "send GameController AttackButtonClick", "wait " + thenWait);
 	}
 
 	[Fact]
@@ -189,8 +193,7 @@ public class GameTests {
 		Do ("wait 4");
 		Assert.True (On ("Joystick") && On ("GameButtons") && On ("HelpText3"));
 		Assert.True (G ("Criminal").GetComponent<Animator> ().GetBool ("Run"));
-		Vector3 p = G ("Criminal").transform.position;
-		Do (FormattableString.Invariant ($"move Dog 0 0 {p.z - 1}"), "send GameController AttackButtonClick", "wait 2.4");
+		AttackBesideCriminal ("2.4");
 		Assert.Equal (-1.8f, G ("Criminal").transform.position.y, 3);
 		Assert.True (On ("RemoteInDog"));
 		Assert.False (On ("Remote"));
@@ -222,8 +225,7 @@ public class GameTests {
 		Assert.True (G ("Girl").GetComponent<Animator> ().GetBool ("BagSnatched"));
 		Do ("wait 2.5");
 		Assert.True (On ("Joystick") && G ("Dog").GetComponent<ThirdPersonCamera> ().enabled);
-		Vector3 p = G ("Criminal").transform.position;
-		Do (FormattableString.Invariant ($"move Dog 0 0 {p.z - 1}"), "send GameController AttackButtonClick", "wait 2.4");
+		AttackBesideCriminal ("2.4");
 		Assert.True (On ("BagInDog"));
 		Assert.False (On ("Bag"));
 		Do ("wait 7", "move Dog 7 0 -5", "wait 0.1");
@@ -250,8 +252,7 @@ public class GameTests {
 		Assert.True (G ("Criminal").GetComponent<Animator> ().GetBool ("CriminalActivity"));
 		Do ("wait 4.1");
 		Assert.True (On ("Joystick") && On ("HelpText3"));
-		Vector3 p = G ("Criminal").transform.position;
-		Do (FormattableString.Invariant ($"move Dog 0 0 {p.z - 1}"), "send GameController AttackButtonClick", "wait 0.5");
+		AttackBesideCriminal ("0.5");
 		Assert.True (On ("FinishingCamera"));
 		Do ("wait 7");
 		Assert.False (On ("FinishingCamera"));
