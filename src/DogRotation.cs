@@ -7,8 +7,10 @@ public class DogRotation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// rotation.y is a quaternion component, not an angle in degrees.
-		if( transform.rotation.y < 0.5 ){
+		// Turns back at 60 and 300 degrees, only while heading out of that range, so the dog
+		// sweeps between them from any start.
+		float angle = transform.eulerAngles.y;
+		if( (angle < 60 && rotSpeed < 0) || (angle > 300 && rotSpeed > 0) ){
 			rotSpeed = - rotSpeed;
 		}
 		transform.Rotate(0,rotSpeed * Time.deltaTime,0);

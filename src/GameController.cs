@@ -134,9 +134,11 @@ public class GameController : MonoBehaviour {
 
 	public void GameComplete () {
 		Debug.Log ("Task Completed ....");
-		// Unlocks one more level, capped at 7, and saves it to PlayerPrefs so it lasts between
-		// sessions.
-		GameConstants.LockFrom++;
+		// Completing the last open level unlocks one more, capped at 7, and saves it to
+		// PlayerPrefs so it lasts between sessions.
+		if (GameConstants.levelNo + 1 == GameConstants.LockFrom) {
+			GameConstants.LockFrom++;
+		}
 		if (GameConstants.LockFrom >= 7) {
 			GameConstants.LockFrom = 7;
 		}

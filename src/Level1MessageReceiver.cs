@@ -262,6 +262,7 @@ public class Level1MessageReceiver : MonoBehaviour
         // Lowers the caught criminal by 1.8 units.
         transform.position = new Vector3(transform.position.x, transform.position.y - 1.8f, transform.position.z);
         FinishingCamera.SetActive(true);
+        JoyStickAndTouchEnableDisable(false);
 
         // After 7 s control returns and the sergeant distance check in Update starts, with
         // GameCompleted 1 s after that.
@@ -326,8 +327,11 @@ public class Level1MessageReceiver : MonoBehaviour
     public void GameCompleted()
     {
         Debug.Log("Task Completed ....");
-        // Advances the unlock index and caps it at 7, so 6 becomes 7 and a replay at 7 stays 7.
-        GameConstants.LockFrom += 1;
+        // Completing the last open level advances the unlock index, capped at 7, so 6 becomes 7.
+        if (GameConstants.levelNo + 1 == GameConstants.LockFrom)
+        {
+            GameConstants.LockFrom += 1;
+        }
 
         if (GameConstants.LockFrom >= 7)
         {

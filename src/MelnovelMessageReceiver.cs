@@ -295,6 +295,7 @@ public class MelnovelMessageReceiver : MonoBehaviour {
         transform.position = new Vector3(transform.position.x, transform.position.y - 1.8f, transform.position.z);
 
         FinishingCamera.SetActive(true);
+        JoyStickAndTouchEnableDisable(false);
         // Timed as remote at 2 s, go-back hint at 7 s, then control back at 9 s; the distance
         // check in Update only begins after the last step.
         Invoke("DiffuseButtonDisabling", 9);

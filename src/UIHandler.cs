@@ -124,6 +124,7 @@ public class UIHandler : MonoBehaviour {
 			Debug.Log ("Button Pressing ..." + value);
 		} else {
 			Debug.Log ("Button Pressing ..." + value);
+			CancelInvoke ("EatingBarFilling");
 		}
 	}
 

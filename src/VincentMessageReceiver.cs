@@ -221,6 +221,7 @@ public class VincentMessageReceiver : MonoBehaviour {
         
         
 		FinishingCamera.SetActive(true);
+		JoyStickAndTouchEnableDisable(false);
         
 		Invoke("DiffuseButtonDisabling", 9.0f);
 		Invoke("GobackToGirlText", 7 );

@@ -75,6 +75,9 @@ public class GameTests {
 		float[] headings = Enumerable.Range (0, 300).Select (i => { Engine.Frame (); return Heading ("Dog"); }).ToArray ();
 		Assert.InRange (headings.Min (), 55, 65);
 		Assert.InRange (headings.Max (), 295, 305);
+		G ("Dog").transform.rotation = Quaternion.Euler (0, 0, 0);
+		Do ("wait 3");
+		Assert.InRange (Heading ("Dog"), 170, 190);
 	}
 
 	[Fact]
@@ -218,7 +221,7 @@ public class GameTests {
 
 	[Fact]
 	public void BagLevelPlaysFromTheSnatchToTheBagsExchanged () {
-		Load ("GamePlay", 1, lockFrom: 3);
+		Load ("GamePlay", 1, lockFrom: 2);
 		Do ("wait 1", "send Criminal initialAnim Girl", "wait 3.1");
 		Assert.True (On ("Bag"));
 		Assert.False (On ("GirlBag"));
@@ -236,15 +239,15 @@ public class GameTests {
 		Assert.False (On ("BagInDog") || On ("BagImage") || On ("CompletePanel"));
 		Do ("wait 2");
 		Assert.True (On ("CompletePanel"));
-		Assert.Contains ("LockFrom=4", File.ReadAllText (PlayerPrefs.path));
+		Assert.Contains ("LockFrom=3", File.ReadAllText (PlayerPrefs.path));
 		Do ("send GameController HomeClick", "wait 0.1");
-		Assert.False (On ("LockIcon3"));
-		Assert.True (On ("LockIcon4"));
+		Assert.False (On ("LockIcon2"));
+		Assert.True (On ("LockIcon3"));
 	}
 
 	[Fact]
 	public void AlarmLevelPlaysFromTheAlarmToTheCompletePanel () {
-		Load ("GamePlay", 2, lockFrom: 1);
+		Load ("GamePlay", 2, lockFrom: 3);
 		Do ("wait 1", "send Criminal initialAnim SecurityLights");
 		AudioSource alarm = G ("MainCamera").GetComponent<SoundController> ().DetectedAudioSource;
 		Assert.True (alarm.isPlaying && alarm.loop);
@@ -262,7 +265,7 @@ public class GameTests {
 		Do ("wait 1");
 		Assert.True (On ("CompletePanel"));
 		Assert.Equal (0, Time.timeScale);
-		Assert.Equal (2, PlayerPrefs.GetInt ("LockFrom"));
+		Assert.Equal (4, PlayerPrefs.GetInt ("LockFrom"));
 	}
 
 	[Theory]
@@ -308,6 +311,11 @@ public class GameTests {
 		Assert.Equal (90, lion.LionCurrentHealth);
 		Do ("send UIHandler EatButtonPress", "wait 2.3");
 		Assert.Equal (100, lion.LionCurrentHealth);
+		// Letting go of the button stops the fill, and the next press fills at the same speed.
+		Do ("send UIHandler EatButtonPress", "wait 0.5", "send UIHandler EatButtonPressedUI false", "wait 1");
+		Assert.InRange (G ("EatingBar").transform.localScale.x, 0.1f, 0.3f);
+		Do ("send UIHandler EatButtonPress", "wait 1");
+		Assert.InRange (G ("EatingBar").transform.localScale.x, 0.3f, 0.6f);
 		Do ("wait 2", "send UIHandler DoDamage");
 		Assert.True (health.GetBool ("HelthBarAlarm"));
 		Do ("wait 2.1");
