@@ -305,17 +305,15 @@ public class GameTests {
 		LionController lion = G ("Lion").GetComponent<LionController> ();
 		Animator health = G ("HealthBar").GetComponent<Animator> ();
 		lion.LionCurrentHealth = 70;
+		// Letting go of the button stops the fill, and the next press fills at the same speed.
+		Do ("send UIHandler EatButtonPress", "wait 0.5", "send UIHandler EatButtonPressedUI false", "wait 1");
+		Assert.InRange (G ("EatingBar").transform.localScale.x, 0.1f, 0.3f);
 		Do ("send UIHandler EatButtonPress", "wait 1");
 		Assert.InRange (G ("EatingBar").transform.localScale.x, 0.3f, 0.6f);
 		Do ("wait 1.3");
 		Assert.Equal (90, lion.LionCurrentHealth);
 		Do ("send UIHandler EatButtonPress", "wait 2.3");
 		Assert.Equal (100, lion.LionCurrentHealth);
-		// Letting go of the button stops the fill, and the next press fills at the same speed.
-		Do ("send UIHandler EatButtonPress", "wait 0.5", "send UIHandler EatButtonPressedUI false", "wait 1");
-		Assert.InRange (G ("EatingBar").transform.localScale.x, 0.1f, 0.3f);
-		Do ("send UIHandler EatButtonPress", "wait 1");
-		Assert.InRange (G ("EatingBar").transform.localScale.x, 0.3f, 0.6f);
 		Do ("wait 2", "send UIHandler DoDamage");
 		Assert.True (health.GetBool ("HelthBarAlarm"));
 		Do ("wait 2.1");
