@@ -5,7 +5,7 @@ public class SelectionController : MonoBehaviour {
 
     public Image levelTxt;
     
-    int levelCount;
+    int selectedLevel;
 
     public GameObject lockimage;
     public GameObject[] Levels;
@@ -24,7 +24,7 @@ public class SelectionController : MonoBehaviour {
 
         // Restores the last chosen level so the screen opens on it.
         GameConstants.levelNo = PlayerPrefs.GetInt("LevelNum");
-        levelCount = GameConstants.levelNo;
+        selectedLevel = GameConstants.levelNo;
 
         // A stored 0 means nothing was saved yet; 1 keeps level 0 playable while every level from
         // 1 up is locked.
@@ -54,16 +54,16 @@ public class SelectionController : MonoBehaviour {
     public void UpdateLevelImage(int num)
     {
         SoundMaster.ButtonAudioSource.Play();
-        levelCount = num;
+        selectedLevel = num;
         ManageLevels();
     }
 
     public void LeftClick()
     {
-        levelCount--;
-        if (levelCount < 0)
+        selectedLevel--;
+        if (selectedLevel < 0)
         {
-            levelCount = 0;
+            selectedLevel = 0;
         }
 
         ManageLevels();
@@ -71,11 +71,11 @@ public class SelectionController : MonoBehaviour {
 
     public void RightClick()
     {
-        levelCount++;
+        selectedLevel++;
         // Clamped to 0..9, which assumes ten level sprites exist.
-        if (levelCount > 9)
+        if (selectedLevel > 9)
         {
-            levelCount = 9;
+            selectedLevel = 9;
         }
         ManageLevels();
     }
@@ -85,9 +85,9 @@ public class SelectionController : MonoBehaviour {
 
         // Loads sprites named Level0 to Level9 from Resources; a missing one keeps the old image
         // and logs an error.
-        Sprite uiTexture = Resources.Load<Sprite>("Ui/Levels/Level" + levelCount); 
+        Sprite uiTexture = Resources.Load<Sprite>("Ui/Levels/Level" + selectedLevel); 
 
-        Debug.Log("Ui/Levels/Level" + levelCount + ".png");
+        Debug.Log("Ui/Levels/Level" + selectedLevel + ".png");
         if (uiTexture)
         {
             levelTxt.sprite = uiTexture;
@@ -99,7 +99,7 @@ public class SelectionController : MonoBehaviour {
         }
         // Any level at or past LockFrom counts as locked, e.g. LockFrom 3 leaves levels 0 to 2
         // open.
-        if (levelCount >= GameConstants.LockFrom)
+        if (selectedLevel >= GameConstants.LockFrom)
         {
             lockimage.SetActive(true);
         }
@@ -109,9 +109,9 @@ public class SelectionController : MonoBehaviour {
             lockimage.SetActive(false);
         }
 
-        GameConstants.levelNo = levelCount;
+        GameConstants.levelNo = selectedLevel;
         // Saved on every change so the choice survives a restart.
-        PlayerPrefs.SetInt("LevelNum", levelCount);
+        PlayerPrefs.SetInt("LevelNum", selectedLevel);
 
     }
 
