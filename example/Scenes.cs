@@ -60,7 +60,7 @@ public static class Scenes {
 		selection.LockDialog = Make ("LockDialog");
 		selection.Loading = Make ("Loading");
 		selection.Levels = new GameObject[10];
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < selection.Levels.Length; i++) {
 			selection.Levels [i] = Make ("Level" + i);
 			Make ("Highlight" + i, selection.Levels [i]);
 			Make ("LockIcon" + i, selection.Levels [i]);
@@ -87,8 +87,8 @@ public static class Scenes {
 		Make ("JoystickKnob", joystick).AddComponent<CNJoystick> ();
 		GameObject buttons = Make ("GameButtons");
 		string[] hints = { "Follow the criminal", "He is up to something", "Catch him!" };
-		GameObject[] help = new GameObject[3];
-		for (int i = 0; i < 3; i++) {
+		GameObject[] help = new GameObject[hints.Length];
+		for (int i = 0; i < hints.Length; i++) {
 			help [i] = Text ("HelpText" + (i + 1), hints [i]);
 			help [i].AddComponent<TextController> ();
 		}
@@ -110,7 +110,7 @@ public static class Scenes {
 			Text ("BagLevelText", "Catch the bag snatcher"), Text ("AlarmLevelText", "Catch the thief who set off the alarm") };
 		// The three kinds of level in turn: bomb on the train, bag snatch, alarm.
 		game.LevelArr = new GameObject[6];
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < game.LevelArr.Length; i++) {
 			GameObject level = game.LevelArr [i] = Make ("Level" + i);
 			GameObject criminal = Make ("Criminal", level, 0, 10, "Criminal");
 			criminal.AddComponent<Animator> ();
