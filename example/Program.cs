@@ -22,27 +22,27 @@ public static class Program {
 	}
 
 	public static void Do (string line) {
-		string[] w = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		try {
-			if (w.Length == 0)
+			if (words.Length == 0)
 				return;
-			if (w [0] == "wait") {
-				Engine.Run (Number (w [1]));
-			} else if (w [0] == "key") {
-				Engine.Press (Enum.Parse<KeyCode> (w [1], true));
+			if (words [0] == "wait") {
+				Engine.Run (Number (words [1]));
+			} else if (words [0] == "key") {
+				Engine.Press (Enum.Parse<KeyCode> (words [1], true));
 				Engine.Frame ();
-			} else if (w [0] != "send" && w [0] != "move" && w [0] != "show") {
+			} else if (words [0] != "send" && words [0] != "move" && words [0] != "show") {
 				Console.WriteLine (Usage);
 			} else {
-				GameObject target = Find (w [1]);
+				GameObject target = Find (words [1]);
 				if (!target) {
-					Console.WriteLine ("no object named " + w [1]);
-				} else if (w [0] == "send") {
+					Console.WriteLine ("no object named " + words [1]);
+				} else if (words [0] == "send") {
 					if (!target.activeInHierarchy)
-						Console.WriteLine (w [1] + " is not active");
-					target.SendMessage (w [2], w.Length > 3 ? Arg (string.Join (" ", w.Skip (3))) : null);
-				} else if (w [0] == "move") {
-					target.transform.position = new Vector3 (Number (w [2]), Number (w [3]), Number (w [4]));
+						Console.WriteLine (words [1] + " is not active");
+					target.SendMessage (words [2], words.Length > 3 ? Arg (string.Join (" ", words.Skip (3))) : null);
+				} else if (words [0] == "move") {
+					target.transform.position = new Vector3 (Number (words [2]), Number (words [3]), Number (words [4]));
 				} else {
 					Show (target);
 				}
